@@ -183,8 +183,9 @@ public static partial class Scenes {
 		enemy.TargetObject = target;
 		enemy.HealthBar = With<Image> (Make (name + "HealthBar", o, true, x, 3, z));
 		enemy.DeathEffect = Make (name + "DeathEffect", o, false, x, 0, z);
-		With<Light> (Make (name + "DeathLight", enemy.DeathEffect, true, x, 1, z));
-		With<lightScript> (enemy.DeathEffect.transform.GetChild (0).gameObject);
+		GameObject flash = Make (name + "DeathLight", enemy.DeathEffect, true, x, 1, z);
+		With<Light> (flash);
+		With<lightScript> (flash);
 		Make (name + "AimPoint", o, true, x, 1, z);
 		enemy.DeathSound = Make (name + "DeathSound", o, false, x, 0, z);
 		With<AudioSource> (enemy.DeathSound);
@@ -231,7 +232,7 @@ public static partial class Scenes {
 		enemy.HealthCar = 1f;
 		enemy.HealthBar = With<Image> (Make (name + "HealthBar", o, true, x, 3, z));
 		enemy.DeathEffects = Make (name + "DeathEffects", o, true, x, 0, z);
-		GameObject blast = Make (name + "Explosion", enemy.DeathEffects, false, x, 1, z);
+		GameObject blast = Make (name + "ExplosionLight", Make (name + "Explosion", enemy.DeathEffects, false, x, 0, z), true, x, 1, z);
 		With<Light> (blast);
 		With<lightScriptLong> (blast);
 		Beam (name + "Beam", o);

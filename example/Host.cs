@@ -27,6 +27,7 @@ public static class Host {
 		PlayerLoop.Builders ["Menu"] = Scenes.Menu;
 		PlayerLoop.Builders ["Tutorial"] = Scenes.Tutorial;
 		PlayerLoop.Builders ["Gameplay"] = Scenes.Gameplay;
+		PlayerLoop.RealTime = 0;
 		PlayerLoop.Load ("Splash");
 	}
 

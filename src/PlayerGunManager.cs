@@ -85,6 +85,9 @@ public class PlayerGunManager : MonoBehaviour
                     Other.gameObject.GetComponent<EnemyController>().PlayerLock = true;
                     if (Other.gameObject.GetComponent<EnemyController>().anim)
                         Other.gameObject.GetComponent<EnemyController>().anim.SetBool("Hit", true);
+                    // Assumes the enemy has at least three children; the third is used as the aim
+                    // point.
+                    Temp = Other.transform.GetChild(2).transform;
                     if (Other.gameObject.GetComponent<EnemyController>().Health > 0)
                     {
                         // Removes 0.005 per trigger step, so a full bar of 1 takes about 200
@@ -96,10 +99,6 @@ public class PlayerGunManager : MonoBehaviour
                     }
 
                     Other.gameObject.GetComponentInChildren<MeshRenderer>().enabled = false;
-
-                    // Assumes the enemy has at least three children; the third is used as the aim
-                    // point.
-                    Temp = Other.transform.GetChild(2).transform;
 
                 }
             }

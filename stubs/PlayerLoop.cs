@@ -68,16 +68,14 @@ namespace UnityEngine {
 			}
 		}
 
-		// One frame; input, such as a button's click, comes after the Start calls and before the
-		// updates.
+		// One frame; input, such as a button's click, comes before the updates, and what it woke
+		// starts before them too.
 		public static void Frame (Action input = null) {
-			foreach (Behaviour b in Behaviours ()) {
-				if (b.awoken && !b.started && b.enabled && b.gameObject.activeInHierarchy) {
-					b.started = true;
-					Send (b, "Start");
-				}
+			Start ();
+			if (input != null) {
+				input ();
+				Start ();
 			}
-			input?.Invoke ();
 			for (fixedTime += Step * Time.timeScale; fixedTime >= Step - 1e-6; fixedTime -= Step) {
 				SendAll ("FixedUpdate");
 				Triggers ();
@@ -108,6 +106,15 @@ namespace UnityEngine {
 				Load (next);
 			}
 			RealTime += Step;
+		}
+
+		static void Start () {
+			foreach (Behaviour b in Behaviours ()) {
+				if (b.awoken && !b.started && b.enabled && b.gameObject.activeInHierarchy) {
+					b.started = true;
+					Send (b, "Start");
+				}
+			}
 		}
 
 		static bool Due (Pending p) { return p.due <= time + 1e-6; }
