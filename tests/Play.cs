@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using ControlFreak2;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,14 @@ static class Play {
 		if (scene != "Splash") {
 			PlayerLoop.Load (scene);
 		}
+	}
+
+	// Straight into a level with the tutorial and the level 1 instructions already seen, as the menu
+	// leads there; one frame runs.
+	public static GameManager Level (int level, params (string, int)[] more) {
+		Begin ("Gameplay", new[] { ("UserLevel", level), ("UnlockedLevels", level), ("GameCoins", 10000), ("Tutorial", 1), ("playfirst", 1), ("WeatherMode", 1) }.Concat (more).ToArray ());
+		Run ("wait 0.02");
+		return GameManager.Instance;
 	}
 
 	public static void Run (params string[] commands) {
