@@ -48,7 +48,7 @@ public static class Host {
 				PlayerLoop.Frame ();
 				break;
 			case "axis":
-				CF2Input.SetAxis (w [1], float.Parse (w [2]));
+				CF2Input.SetAxis (string.Join (" ", w, 1, w.Length - 2), float.Parse (w [w.Length - 1]));
 				break;
 			case "wait":
 				for (long n = (long)Math.Round (double.Parse (w [1]) / PlayerLoop.Step); n > 0 && !PlayerLoop.Quit; n--) {
