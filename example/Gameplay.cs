@@ -63,7 +63,7 @@ public static partial class Scenes {
 		carForm.PlayerHealth = playerHealth;
 		carForm.CarHealth = carHealth;
 		carForm.Gun = Gun ("CarGun", car, markers, "CarLaserLeft", "CarLaserRight");
-		Make ("LookATCar", car, true, 4, 1, 0, "LookATCar");
+		Make ("LookATCar", car, true, 4, 1, 5, "LookATCar");
 
 		GameObject lion = Make ("Player", null, true, 0, 0, 0, "Player");
 		With<Animator> (lion);
@@ -90,7 +90,7 @@ public static partial class Scenes {
 		With<Image> (player.BlurEffect);
 		player.FocusImage = game.FocusImg;
 		player.Gun = Gun ("LionGun", lion, markers, "LionLaser");
-		Make ("LookATPlayer", lion, true, 0, 1, 0, "LookATPlayer");
+		Make ("LookATPlayer", lion, true, 0, 1, 5, "LookATPlayer");
 
 		GameObject camera = Make ("MainCamera", null, true, 0, 5, -10, "MainCamera");
 		With<Camera> (camera);
