@@ -68,8 +68,8 @@ namespace UnityEngine {
 			}
 		}
 
-		// One frame; input, such as a button's click, comes before the updates, and what it woke
-		// starts before them too.
+		// One frame; input, such as a button's click, comes before the updates. What wakes during the
+		// frame starts before the updates too.
 		public static void Frame (Action input = null) {
 			Start ();
 			if (input != null) {
@@ -80,6 +80,7 @@ namespace UnityEngine {
 				SendAll ("FixedUpdate");
 				Triggers ();
 			}
+			Start ();
 			SendAll ("Update");
 			foreach (Pending p in invokes.Where (Due).OrderBy (p => p.due).ToList ()) {
 				invokes.Remove (p);

@@ -50,6 +50,8 @@ static class Play {
 
 	public static GameObject Find (string name) { return Host.Find (name); }
 
+	public static GameObject[] FindAll (string name) { return PlayerLoop.Objects.Where (o => o.name == name).ToArray (); }
+
 	public static bool Shown (string name) { return Host.Find (name).activeInHierarchy; }
 
 	public static string Printed { get { return Log.ToString (); } }
