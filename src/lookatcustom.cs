@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Instance holds the last lookatcustom to run Awake.
+/// Instance holds the last lookatcustom enabled: the shooter of the gun that starts shooting.
 /// </summary>
 public class lookatcustom : MonoBehaviour {
 
@@ -9,7 +9,7 @@ public class lookatcustom : MonoBehaviour {
 
 	public Transform Target;
 
-	void Awake(){
+	void OnEnable(){
 
 		Instance = this;
 

@@ -184,6 +184,29 @@ public class PlayerTests {
 	}
 
 	[Fact]
+	public void EachFormsGunAimsAgainAfterTheOtherHasShot () {
+		GameManager game = Play.Level (1);
+		game.Enemies [1].SetActive (false);
+		game.Enemies [2].SetActive (false);
+		Transform enemy = game.Enemies [0].transform, aim = enemy.GetChild (2);
+		lookatcustom lion = Play.Find ("LionGunShooter").GetComponent<lookatcustom> (), car = Play.Find ("CarGunShooter").GetComponent<lookatcustom> ();
+		enemy.position = new Vector3 (0, 0, 20);
+		Play.Run ("click Player ShootTrigger", "wait 0.1");
+		Assert.Same (aim, lion.Target);
+		enemy.position = new Vector3 (0, 0, 80);
+		lion.Target = null;
+		Play.Run ("wait 0.1", "click GameManager DoSwitchToCar", "wait 9.02", "click PlayerCar ShootTrigger");
+		enemy.position = new Vector3 (0, 0, 20);
+		Play.Run ("wait 0.1");
+		Assert.Same (aim, car.Target);
+		enemy.position = new Vector3 (0, 0, 80);
+		Play.Run ("wait 0.1", "click GameManager SwitchToLion", "wait 9.02");
+		enemy.position = new Vector3 (0, 0, 20);
+		Play.Run ("wait 0.1");
+		Assert.Same (aim, lion.Target);
+	}
+
+	[Fact]
 	public void TheOrbitCameraTurnsAroundTheLionWithinItsLimits () {
 		Play.Level (2);
 		Transform camera = T ("MainCamera"), lion = T ("Player");
