@@ -28,6 +28,7 @@ public class GameplayTests {
 		Assert.Equal (weather == 1 ? new[] { 233, 233, 233 } : new[] { 15, 108, 186 }, new[] { light.r, light.g, light.b }.Select (c => (int)System.Math.Round (c * 255)));
 		Assert.True (Play.Find ("Buttons").activeSelf);
 		Assert.False (Play.Find ("Joystick").activeSelf);
+		Assert.Empty (PlayerLoop.Exceptions);
 	}
 
 	[Fact]

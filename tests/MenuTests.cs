@@ -135,6 +135,7 @@ public class MenuTests {
 		PlayerLoop.Load ("Menu");
 		Play.Run ("click MenuController StartButtonPress", "click MenuController BackToMainButton");
 		Assert.True (Play.Shown ("MainMenu"));
+		Assert.Empty (PlayerLoop.Exceptions);
 	}
 
 	[Fact]

@@ -54,6 +54,7 @@ public class StoreTests {
 		Play.Run ("click Store NextButton", "click Store SelectPlayer");
 		Assert.True (Play.Shown ("LevelSelection"));
 		Assert.False (Play.Shown ("Store"));
+		Assert.Empty (PlayerLoop.Exceptions);
 	}
 
 	[Fact]

@@ -27,5 +27,6 @@ public class TutorialTests {
 		Play.Run ("click TutorialManager ContinuePress");
 		Assert.Equal (1, PlayerPrefs.GetInt ("Tutorial"));
 		Assert.Equal ("Gameplay", SceneManager.GetActiveScene ().name);
+		Assert.Empty (PlayerLoop.Exceptions);
 	}
 }
