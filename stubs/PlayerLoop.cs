@@ -72,10 +72,7 @@ namespace UnityEngine {
 		// frame starts before the updates too.
 		public static void Frame (Action input = null) {
 			Start ();
-			if (input != null) {
-				input ();
-				Start ();
-			}
+			input?.Invoke ();
 			for (fixedTime += Step * Time.timeScale; fixedTime >= Step - 1e-6; fixedTime -= Step) {
 				SendAll ("FixedUpdate");
 				Triggers ();
