@@ -86,12 +86,11 @@ public static class Host {
 	}
 
 	static void Click (string objectName, string method, string arg) {
-		GameObject o = PlayerLoop.Objects.FirstOrDefault (x => x.name == objectName && x.activeInHierarchy);
-		int arity = arg == null ? 0 : 1;
-		foreach (MonoBehaviour b in o == null ? new MonoBehaviour[0] : o.GetComponents<MonoBehaviour> ()) {
-			MethodInfo m = b.GetType ().GetMethods ().FirstOrDefault (x => x.Name == method && x.GetParameters ().Length == arity);
+		GameObject o = Find (objectName);
+		foreach (MonoBehaviour b in o != null && o.activeInHierarchy ? o.GetComponents<MonoBehaviour> () : new MonoBehaviour[0]) {
+			MethodInfo m = Method (b.GetType (), method, arg, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
 			if (m != null) {
-				PlayerLoop.Call (b, m, arg == null ? null : new[] { Convert.ChangeType (arg, m.GetParameters () [0].ParameterType) });
+				Call (b, m, arg);
 				return;
 			}
 		}
@@ -109,11 +108,19 @@ public static class Host {
 		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		FieldInfo f = t.GetField (member, all);
 		PropertyInfo p = t.GetProperty (member, all);
-		MethodInfo m = t.GetMethods (all).FirstOrDefault (x => x.Name == member && x.GetParameters ().Length == (arg == null ? 0 : 1));
-		object value = f != null ? f.GetValue (target) : p != null ? p.GetValue (target)
-			: m != null ? PlayerLoop.Call (target, m, arg == null ? null : new[] { Convert.ChangeType (arg, m.GetParameters () [0].ParameterType) })
-			: "no member " + member;
+		MethodInfo m = Method (t, member, arg, all);
+		object value = f != null ? f.GetValue (target) : p != null ? p.GetValue (target) : m != null ? Call (target, m, arg) : "no member " + member;
 		Console.WriteLine (objectName + " " + component + " " + member + (arg == null ? "" : " " + arg) + " = " + Describe (value));
+	}
+
+	// The method of that name that takes no argument, or one when ARG is given.
+	static MethodInfo Method (Type type, string name, string arg, BindingFlags flags) {
+		return type.GetMethods (flags).FirstOrDefault (x => x.Name == name && x.GetParameters ().Length == (arg == null ? 0 : 1));
+	}
+
+	// Calls it with ARG converted to the parameter's type, an int or a string.
+	static object Call (object target, MethodInfo m, string arg) {
+		return PlayerLoop.Call (target, m, arg == null ? null : new[] { Convert.ChangeType (arg, m.GetParameters () [0].ParameterType) });
 	}
 
 	static string Describe (object value) {
