@@ -75,7 +75,7 @@ public class TransformerController : MonoBehaviour {
 				// fillAmount exactly 0 counts as death; 0.3 and below shows the low-health
 				// warning.
 				if (PlayerHealth.fillAmount == 0) {
-					isdead = true;
+					Die ();
 
 
 				} else if(PlayerHealth.fillAmount <= 0.3f) {
@@ -101,10 +101,6 @@ public class TransformerController : MonoBehaviour {
 					HealthWarning.GetComponent<AudioSource> ().enabled = false;
 
 				}
-
-			} else {
-
-				Die ();
 
 			}
 		} else if (gameObject.name == "PlayerCar") {

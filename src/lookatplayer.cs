@@ -15,7 +15,7 @@ public class lookatplayer : MonoBehaviour {
 				if (!GameManager.Instance.StartAnimCar.activeInHierarchy) {
 					// Looks up the tagged object every frame because the player object can be
 					// destroyed and replaced.
-					Player = GameObject.FindGameObjectWithTag ("Player").transform;
+					Player = GameObject.FindGameObjectWithTag ("Player")?.transform;
 					if (Player) {
 						transform.LookAt (Player);
 					}
@@ -24,7 +24,7 @@ public class lookatplayer : MonoBehaviour {
 		} else {
 			if (!GameManager.Instance.SwitchToCarObjects.activeInHierarchy) {
 				if (!GameManager.Instance.StartAnim.activeInHierarchy) {
-					Player = GameObject.FindGameObjectWithTag ("PlayerCar").transform;
+					Player = GameObject.FindGameObjectWithTag ("PlayerCar")?.transform;
 					if (Player) {
 						transform.LookAt (Player);
 					}

@@ -96,6 +96,7 @@ public class GameplayTests {
 		Play.Run ("wait 2.5");
 		Assert.Equal (1, Count ("AdsManager: ShowInterstitail"));
 		Assert.Equal (1, Count ("Error: Interstitial"));
+		Assert.Equal (0, Count ("Exception in lookatplayer"));
 	}
 
 	[Fact]

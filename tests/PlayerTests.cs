@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Utility;
@@ -120,6 +121,8 @@ public class PlayerTests {
 		Assert.False (Play.Shown ("FocusImage") || warning.GetComponent<Animator> ().enabled);
 
 		GameObject lion = Play.Find ("Player");
+		FieldInfo adcount = typeof (GameManager).GetField ("adcount", BindingFlags.NonPublic | BindingFlags.Static);
+		adcount.SetValue (null, 0);
 		Play.Find ("PlayerHealth").GetComponent<Image> ().fillAmount = 0f;
 		Play.Run ("wait 0.04");
 		Assert.True (Play.Shown ("DeathEffect") && lion.GetComponent<Animator> ().GetBool ("Dead") && lion.GetComponent<AudioSource> ().enabled);
@@ -129,6 +132,7 @@ public class PlayerTests {
 		Assert.True (Play.Shown ("Failed"));
 		Play.Run ("wait 1");
 		Assert.False (lion);
+		Assert.Equal (1, adcount.GetValue (null));
 
 		GameManager game = Play.Level (3);
 		Play.Run ("click GameManager DoSwitchToCar", "wait 9");
