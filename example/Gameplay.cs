@@ -40,6 +40,7 @@ public static partial class Scenes {
 		With<Light> (game.DLight);
 		game.GameplaySound = Make ("GameplaySound");
 		With<AudioSource> (game.GameplaySound);
+		With<AudioSettings> (game.GameplaySound).SoundMusic = true;
 		game.ClickSound = Sound ("ClickSound");
 		game.SwitchSound = Make ("SwitchSound", null, false);
 		With<AudioSource> (game.SwitchSound);
@@ -49,7 +50,7 @@ public static partial class Scenes {
 		game.SwitchToCarObjects = Make ("SwitchToCarObjects", null, false);
 		game.SwitchBacktoLion = Make ("SwitchBacktoLion", null, false);
 		game.Fence = Make ("Fence");
-		game.shareurl = "https://example.com/robotic-lion-fight";
+		game.shareurl = "https://example.com/share";
 
 		Image playerHealth = With<Image> (Make ("PlayerHealth", lionCanvas));
 		Image carHealth = With<Image> (Make ("CarHealth", game.CarCanvas));
@@ -144,6 +145,7 @@ public static partial class Scenes {
 		}
 		// Level 2: two tigers and an enemy car.
 		game.Enemies [3] = Tiger ("Tiger1", level [1], -10, 40, player, 4);
+		game.Enemies [3].GetComponent<EnemyController> ().AfterDeathObjects [0].SetActive (true);
 		game.Enemies [4] = Tiger ("Tiger2", level [1], 10, 60, player, 5);
 		game.Enemies [5] = EnemyCar ("EnemyCar5", level [1], 0, 90);
 		// Level 3: two tigers and four enemies.
@@ -156,6 +158,7 @@ public static partial class Scenes {
 		game.Enemies [12] = Tiger ("Tiger4", level [3], 0, 40, player, 3);
 		game.Enemies [13] = Enemy ("Enemy13", level [3], -15, 60, player).gameObject;
 		game.Enemies [14] = Enemy ("Enemy14", level [3], 15, 70, player).gameObject;
+		game.Enemies [14].GetComponent<EnemyController> ().FollowPlayer = true;
 		game.Enemies [15] = EnemyCar ("EnemyCar15", level [3], 0, 100);
 		game.Enemies [17] = Enemy ("Enemy17", level [3], 0, 80, player).gameObject;
 		// Levels 5 and 6: a tiger, two enemies and two enemy cars each.
@@ -166,7 +169,7 @@ public static partial class Scenes {
 			game.Enemies [first] = Enemy ("Enemy" + first, l, -15, 60, player).gameObject;
 			game.Enemies [first + 1] = Enemy ("Enemy" + (first + 1), l, 15, 70, player).gameObject;
 			game.Enemies [first + 2] = EnemyCar ("EnemyCar" + (first + 2), l, -10, 100);
-			game.Enemies [first + 3] = EnemyCar ("EnemyCar" + (first + 3), l, 10, 120);
+			game.Enemies [first + 3] = EnemyCar ("EnemyCar" + (first + 3), l, 10, 160);
 		}
 	}
 

@@ -105,7 +105,7 @@ public static class Host {
 			return;
 		}
 		Type t = target.GetType ();
-		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		FieldInfo f = t.GetField (member, all);
 		PropertyInfo p = t.GetProperty (member, all);
 		MethodInfo m = Method (t, member, arg, all);

@@ -24,11 +24,13 @@ public static partial class Scenes {
 		return With<Text> (Make (name, parent));
 	}
 
-	// A sound object that switches itself off after playing, as the click sounds do.
+	// A sound object that switches itself off after playing and follows the Sound setting, as the
+	// click sounds do.
 	static GameObject Sound (string name, GameObject parent = null) {
 		GameObject o = Make (name, parent, false);
 		With<AudioSource> (o);
 		With<AutoDisable> (o);
+		With<AudioSettings> (o);
 		return o;
 	}
 
@@ -69,13 +71,14 @@ public static partial class Scenes {
 		shop.Next = Make ("Next", store);
 		shop.Prev = Make ("Prev", store);
 		shop.effect = Make ("Effect", store, false);
+		With<AutoDisable> (shop.effect);
 		shop.ErrorPurchase = Make ("ErrorPurchase", store, false);
 		shop.ErrorCoins = Make ("ErrorCoins", store, false);
-		shop.BuyPrice = Label ("BuyPrice", store);
 		shop.NameLion = Label ("NameLion", store);
 		shop.specs = Enumerable.Range (1, 3).Select (i => Make ("Specs" + i, store)).ToArray ();
 		shop.ButtonClick = menu.ButtonClick;
 		shop.BUY = Make ("BUY", store);
+		shop.BuyPrice = Label ("BuyPrice", shop.BUY);
 		SwitchColor lion = With<SwitchColor> (Make ("MenuLion"));
 		lion.renderer = With<MeshRenderer> (lion.gameObject);
 		lion.renderer.materials = Blank<Material> ("Lion", 3);

@@ -56,6 +56,7 @@ namespace UnityEngine {
 			doomed.Clear ();
 			touching.Clear ();
 			reported.Clear ();
+			RenderSettings.skybox = null;
 			scene = name;
 			Console.WriteLine ("Scene " + name + " loaded at " + RealTime.ToString ("F2") + " s");
 			building = true;

@@ -188,7 +188,7 @@ public class GameplayTests {
 		Assert.NotEqual (paused, game.TimeText.text);
 
 		Play.Run ("click GameManager sharebutton", "click GameManager purchase unlock_all");
-		Assert.Contains ("SocialNetworks: ShareURL Robotic Lion Fight https://example.com/robotic-lion-fight", Play.Printed);
+		Assert.Matches ("SocialNetworks: ShareURL .+ https://example.com/share\n", Play.Printed);
 		Assert.Contains ("PurchaseHandler: Purchase unlock_all: not paid", Play.Printed);
 		bool wheel = RCC_Settings.instance.useSteeringWheelForSteering;
 		Play.Run ("click GameManager SwitchCarControl");

@@ -93,6 +93,18 @@ public class MenuTests {
 		Play.Run ("click MenuController SettingPressed", "click MenuController CloseSettings");
 		Assert.True (Play.Shown ("MainMenu"));
 		Assert.False (Play.Shown ("Settings"));
+
+		// Off, the click sounds of every scene and the Gameplay music stay silent.
+		Play.Run ("click MenuController SettingPressed", "click MenuController SoundOn", "click MenuController MusicOn", "click MenuController CloseSettings");
+		Assert.False (Play.Find ("ButtonClick").GetComponent<AudioSource> ().enabled);
+		PlayerLoop.Load ("Tutorial");
+		Play.Run ("click TutorialManager ContinuePress");
+		Assert.False (Play.Find ("ClickSound").GetComponent<AudioSource> ().enabled);
+		PlayerLoop.Load ("Gameplay");
+		Play.Run ("wait 0.02");
+		Assert.False (Play.Find ("GameplaySound").GetComponent<AudioSource> ().enabled);
+		Play.Run ("click GameManager GamePause");
+		Assert.False (Play.Find ("ClickSound").GetComponent<AudioSource> ().enabled);
 	}
 
 	[Fact]

@@ -27,7 +27,9 @@ public class StoreTests {
 		Assert.Equal ("Davinci", Name);
 		Assert.Equal (2, PlayerPrefs.GetInt ("Player"));
 		Assert.Equal ("30000", Play.Find ("BuyPrice").GetComponent<Text> ().text);
-		Assert.True (Play.Shown ("BUY") && Play.Shown ("Specs2"));
+		Assert.True (Play.Shown ("BUY") && Play.Shown ("Specs2") && Play.Shown ("Effect"));
+		Play.Run ("wait 0.5");
+		Assert.False (Play.Shown ("Effect"));
 		Assert.Equal (new[] { "Colour4", "Colour5", "Colour6" }, Materials);
 		Play.Run ("click Store SelectPlayer");
 		Assert.True (Play.Shown ("ErrorPurchase"));
@@ -38,7 +40,7 @@ public class StoreTests {
 
 		PlayerPrefs.SetInt ("GameCoins", 50000);
 		Play.Run ("click Store CloseErrorCoins", "click Store BuySelected");
-		Assert.False (Play.Shown ("ErrorCoins") || Play.Shown ("BUY"));
+		Assert.False (Play.Shown ("ErrorCoins") || Play.Shown ("BUY") || Play.Shown ("BuyPrice"));
 		Assert.Equal (40000, PlayerPrefs.GetInt ("GameCoins"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("UnlockPlayer"));
 		Assert.Contains ("ACHIEVEMENT_ID_UNLOCK_PLAYER_2", Play.Printed);
@@ -47,6 +49,7 @@ public class StoreTests {
 		Assert.Equal ("MechaLion", Name);
 		Assert.Equal ("60000", Play.Find ("BuyPrice").GetComponent<Text> ().text);
 		Assert.False (Play.Shown ("Next"));
+		Assert.True (Play.Shown ("Effect"));
 		Assert.Equal (new[] { "Colour7", "Colour8", "Colour9" }, Materials);
 		Play.Run ("click Store PreviousButton", "click Store PreviousButton");
 		Assert.Equal ("Leonardo", Name);
