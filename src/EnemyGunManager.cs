@@ -25,6 +25,7 @@ public class EnemyGunManager : MonoBehaviour {
         // Against EnemyTargets the beam is only shown or hidden; no health is taken.
         if (Other.gameObject.tag == "EnemyTargets")
         {
+            Temp = Other.transform;
             if (this.gameObject.tag == "EnemyLazer")
             {
                 if (this.gameObject.activeInHierarchy)
@@ -60,6 +61,7 @@ public class EnemyGunManager : MonoBehaviour {
         }
         else if (Other.gameObject.tag == "Player")
         {
+            Temp = Other.transform;
             if (this.gameObject.GetComponentInParent<EnemyController>())
             {
                 if (this.gameObject.GetComponentInParent<EnemyController>().TargetShoot)
@@ -90,6 +92,7 @@ public class EnemyGunManager : MonoBehaviour {
         }
         else if (Other.gameObject.tag == "PlayerCar")
         {
+            Temp = Other.transform;
 
             if (this.gameObject.GetComponentInParent<EnemyController>())
             {
@@ -104,11 +107,9 @@ public class EnemyGunManager : MonoBehaviour {
                 else if (!this.gameObject.GetComponentInParent<EnemyController>().TargetShoot)
                 {
 
-                    // In this car branch the AudioSource is left as it is; OnTriggerExit switches
-                    // it off.
                     gameObject.GetComponent<MeshRenderer>().enabled = false;
                     gameObject.GetComponent<Animator>().enabled = false;
-                   
+                    this.gameObject.GetComponent<AudioSource>().enabled = false;
 
                 }
             }

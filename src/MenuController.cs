@@ -130,6 +130,7 @@ public class MenuController : MonoBehaviour {
 
 	void HideQuitAds()
 	{
+		CancelInvoke ("QuitAds");
 		if(PlayerPrefs.GetInt("RemoveAds") == 0)
 		{
 			AdsManager.Instance.hideBanner();
@@ -212,6 +213,8 @@ public class MenuController : MonoBehaviour {
 
 		Levels [index].SetActive (true);
 
+		NextPrevLevels [0].SetActive (true);
+		NextPrevLevels [1].SetActive (true);
 		// Index 0 hides the previous arrow and 5 hides the next arrow, so six levels are assumed.
 		if (index == 0) {
 			NextPrevLevels [1].SetActive (false);
@@ -241,6 +244,8 @@ public class MenuController : MonoBehaviour {
 
 		Levels [index].SetActive (true);
 
+		NextPrevLevels [0].SetActive (true);
+		NextPrevLevels [1].SetActive (true);
 		if (index == 0) {
 			NextPrevLevels [1].SetActive (false);
 		} else if (index == 5) {

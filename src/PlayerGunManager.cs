@@ -205,7 +205,8 @@ public class PlayerGunManager : MonoBehaviour
 
             if (Other.gameObject.tag == "Enemy")
             {
-                Other.gameObject.GetComponent<EnemyController>().anim.SetBool("Hit", false);
+                if (Other.gameObject.GetComponent<EnemyController>() && Other.gameObject.GetComponent<EnemyController>().anim)
+                    Other.gameObject.GetComponent<EnemyController>().anim.SetBool("Hit", false);
                 StopShooting();
                 once = false;
                 // On leaving range the gun is put back to ResetPoint so the next lock starts from

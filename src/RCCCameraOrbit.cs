@@ -67,10 +67,10 @@ public class RCCCameraOrbit : MonoBehaviour
             if (!once)
             {
 
-                // Moves the smoothed axis 0.5 per frame toward the input, e.g. from 0 to 1.2 it
-                // goes 0.5, 1.0, 1.5 and then swings by 0.5 around the target.
-                xAxis = xAxis == ControlFreak2.CF2Input.GetAxis("Mouse X") ? xAxis : xAxis < ControlFreak2.CF2Input.GetAxis("Mouse X") ? xAxis + 0.5f : xAxis - 0.5f;
-                yAxis = yAxis == ControlFreak2.CF2Input.GetAxis("Mouse Y") ? yAxis : yAxis < ControlFreak2.CF2Input.GetAxis("Mouse Y") ? yAxis + 0.5f : yAxis - 0.5f;
+                // Moves the smoothed axis at most 0.5 per frame toward the input, e.g. from 0 to 1.2
+                // it goes 0.5, 1.0, 1.2.
+                xAxis = Mathf.MoveTowards(xAxis, ControlFreak2.CF2Input.GetAxis("Mouse X"), 0.5f);
+                yAxis = Mathf.MoveTowards(yAxis, ControlFreak2.CF2Input.GetAxis("Mouse Y"), 0.5f);
 
 
             }
@@ -78,8 +78,8 @@ public class RCCCameraOrbit : MonoBehaviour
             {
                 xAxis = 0;
                 yAxis = 0;
-                xAxis = xAxis == ControlFreak2.CF2Input.GetAxis("Mouse X") ? xAxis : xAxis < ControlFreak2.CF2Input.GetAxis("Mouse X") ? xAxis + 0.5f : xAxis - 0.5f;
-                yAxis = yAxis == ControlFreak2.CF2Input.GetAxis("Mouse Y") ? yAxis : yAxis < ControlFreak2.CF2Input.GetAxis("Mouse Y") ? yAxis + 0.5f : yAxis - 0.5f;
+                xAxis = Mathf.MoveTowards(xAxis, ControlFreak2.CF2Input.GetAxis("Mouse X"), 0.5f);
+                yAxis = Mathf.MoveTowards(yAxis, ControlFreak2.CF2Input.GetAxis("Mouse Y"), 0.5f);
 
                 once = false;
 

@@ -21,22 +21,22 @@ public class SwitchColor : MonoBehaviour {
 	void Update () {
 
 		if (PlayerPrefs.GetInt ("Player") == 1) {
-			// Renderer.materials gives a copy, so the array has to be edited and assigned back for
-			// the change to show.
-			Material[] tempmat = renderer.materials;
+			// sharedMaterials gives a copy of the array, so it has to be edited and assigned back for
+			// the change to show; reading materials would clone the materials every frame.
+			Material[] tempmat = renderer.sharedMaterials;
 			tempmat [0] = Colornew[0];
 			tempmat [1] = Colornew[1];
 			tempmat [2] = Colornew[2];
 			renderer.materials = tempmat;
 
 		} else if (PlayerPrefs.GetInt ("Player") == 2) {
-			Material[] tempmat = renderer.materials;
+			Material[] tempmat = renderer.sharedMaterials;
 			tempmat [0] = Colornew[3];
 			tempmat [1] = Colornew[4];
 			tempmat [2] = Colornew[5];
 			renderer.materials = tempmat;
 		} else if (PlayerPrefs.GetInt ("Player") == 3) {
-			Material[] tempmat = renderer.materials;
+			Material[] tempmat = renderer.sharedMaterials;
 			tempmat [0] = Colornew[6];
 			tempmat [1] = Colornew[7];
 			tempmat [2] = Colornew[8];

@@ -68,9 +68,11 @@ public class Traffic : MonoBehaviour {
 						PlayerPrefs.SetInt ("UnlockedLevels", 8);
 					}
 
-					// Runs every frame while out of range, so the invoke is queued again each
-					// frame until the state changes.
-					Invoke ("MissionCompleteNow", 3f);
+					// once keeps the invoke from being queued again every frame.
+					if (!once) {
+						Invoke ("MissionCompleteNow", 3f);
+						once = true;
+					}
 					tempno = 0;
 				}
 

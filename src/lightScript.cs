@@ -15,8 +15,8 @@ public class lightScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Impact) {
-			   // At 60 fps each frame drops 49×0.0001×60 ≈ 0.29, about 24 frames to zero.
-			   gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.0001f;
+			   // Drops 49×0.36 ≈ 17.6 a second, from 7 to zero in about 0.4 s; nothing while paused.
+			   gameObject.GetComponent<Light>().intensity -= Time.deltaTime * Sqr * 0.36f;
 			if (gameObject.GetComponent<Light>().intensity <= 0) {
 				Destroy (gameObject);
 			}

@@ -15,8 +15,8 @@ public class lightScriptLong : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Impact) {
-			// At 60 fps each frame drops 25×0.00005×60 = 0.075, about 67 frames to zero.
-			gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.00005f;
+			// Drops 25×0.18 = 4.5 a second, from 5 to zero in about 1.1 s; nothing while paused.
+			gameObject.GetComponent<Light>().intensity -= Time.deltaTime * Sqr * 0.18f;
 			if (gameObject.GetComponent<Light>().intensity <= 0) {
 				Destroy (gameObject);
 			}

@@ -272,6 +272,7 @@ namespace UnityEngine {
 		public const float Deg2Rad = (float)(Math.PI / 180);
 		public const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Clamp (float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+		public static float MoveTowards (float current, float target, float maxDelta) { return current + Clamp (target - current, -maxDelta, maxDelta); }
 	}
 
 	public struct Color {
@@ -360,6 +361,7 @@ namespace UnityEngine {
 		Material[] slots = new Material[0];
 		// Hands out a copy, as Unity does.
 		public Material[] materials { get { return (Material[])slots.Clone (); } set { slots = (Material[])value.Clone (); } }
+		public Material[] sharedMaterials { get { return materials; } }
 	}
 
 	public class MeshRenderer : Renderer { }

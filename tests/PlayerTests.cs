@@ -222,5 +222,9 @@ public class PlayerTests {
 		Play.Run ("axis Mouse Y 1", "wait 5");
 		Assert.Equal (340f, camera.eulerAngles.x, 2);
 		Assert.Equal (10f, Vector3.Distance (camera.position, lion.position), 3);
+		Play.Run ("axis Mouse Y 0", "axis Mouse X 0.2", "wait 0.1");
+		float turned = camera.eulerAngles.y;
+		Play.Run ("wait 0.02");
+		Assert.Equal (0.4f, camera.eulerAngles.y - turned, 2);
 	}
 }
