@@ -50,7 +50,6 @@ public class EnemyCar : MonoBehaviour {
                  // missing tag throws here.
                  Target = GameObject.FindGameObjectWithTag("Player").transform;
                 LookATPlayer = GameObject.FindGameObjectWithTag("LookATPlayer").transform;
-                float dis = Vector3.Distance(transform.position, Target.position);
                 gameObject.GetComponent<NavMeshAgent>().SetDestination(new Vector3(Target.position.x, Target.position.y, Target.position.z)); // for all the while moving 
                 if (gameObject.GetComponent<NavMeshAgent>().speed == 0)
                 {
@@ -68,7 +67,6 @@ public class EnemyCar : MonoBehaviour {
             {
                 LookATCar = GameObject.FindGameObjectWithTag("LookATCar").transform;
                 Target = GameObject.FindGameObjectWithTag("PlayerCar").transform;
-                float dis = Vector3.Distance(transform.position, Target.position);
                 gameObject.GetComponent<NavMeshAgent>().SetDestination(new Vector3(Target.position.x, Target.position.y, Target.position.z)); // for all the while moving 
                 if (gameObject.GetComponent<NavMeshAgent>().speed == 0)
                 {

@@ -115,8 +115,6 @@ public class EnemyController : MonoBehaviour {
                 TargetObject = GameObject.FindGameObjectWithTag("PlayerCar").transform;
             }
 
-            float TargetDistance = Vector3.Distance(this.gameObject.transform.position, TargetObject.position);
-
         }
         #endregion
 
@@ -145,7 +143,6 @@ public class EnemyController : MonoBehaviour {
 
                     this.gameObject.GetComponent<NavMeshAgent>().SetDestination(TargetObject.position);
                     TargetShoot = false;
-                    float step = 6f * Time.deltaTime;
                 }
                 else
                 {

@@ -293,8 +293,7 @@ public class GameManager : MonoBehaviour {
 			// one second remains; the text shows two decimals, e.g. 119.53.
 			if (MissionTime > 1) {
 				MissionTime -= 1f * Time.deltaTime;
-				string TimeStr = MissionTime.ToString ("F2");
-				TimeText.text = TimeStr;
+				TimeText.text = MissionTime.ToString ("F2");
 				TimeText2.text = MissionTime.ToString ("F2");
 
 				KilledText.text = killedcount.ToString();

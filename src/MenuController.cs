@@ -284,12 +284,9 @@ public class MenuController : MonoBehaviour {
 		}
 		Levels [index].SetActive (true);
 
-		int i = PlayerPrefs.GetInt ("UnlockedLevels");
-		int p = index + 1;
-
-		// Level p (1-based) is locked when it is above the unlock count, e.g. 3 unlocked leaves
+		// A level (1-based) is locked when it is above the unlock count, e.g. 3 unlocked leaves
 		// index 3 (level 4) locked.
-		if (p <= i) {
+		if (index + 1 <= PlayerPrefs.GetInt ("UnlockedLevels")) {
 			LockImage.SetActive (false);
 		} else {
 			LockImage.SetActive (true);
@@ -315,10 +312,7 @@ public class MenuController : MonoBehaviour {
 		}
 		Levels [index].SetActive (true);
 
-		int i = PlayerPrefs.GetInt ("UnlockedLevels");
-		int p = index + 1;
-
-		if (p <= i) {
+		if (index + 1 <= PlayerPrefs.GetInt ("UnlockedLevels")) {
 			LockImage.SetActive (false);
 		} else {
 			LockImage.SetActive (true);

@@ -53,8 +53,7 @@ public class PlayerGunManager : MonoBehaviour
             // exists.
             if (LazerPTransform[0])
             {
-                Vector3 DebugPosition = Camera.main.WorldToScreenPoint(LazerPTransform[0].position);
-                TargetImage[0].transform.position = DebugPosition;
+                TargetImage[0].transform.position = Camera.main.WorldToScreenPoint(LazerPTransform[0].position);
             }
         }
         // carmode
@@ -62,11 +61,8 @@ public class PlayerGunManager : MonoBehaviour
         {
             if (LazerPTransform[1] && LazerPTransform[2] && GameManager.Instance.CarCanvas.activeInHierarchy)
             {
-                Vector3 DebugPosition = Camera.main.WorldToScreenPoint(LazerPTransform[1].position);
-                Vector3 DebugPosition2 = Camera.main.WorldToScreenPoint(LazerPTransform[2].position);
-
-                TargetImage[1].transform.position = DebugPosition;
-                TargetImage[2].transform.position = DebugPosition2;
+                TargetImage[1].transform.position = Camera.main.WorldToScreenPoint(LazerPTransform[1].position);
+                TargetImage[2].transform.position = Camera.main.WorldToScreenPoint(LazerPTransform[2].position);
             }
         }
     }
