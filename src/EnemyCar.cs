@@ -50,7 +50,7 @@ public class EnemyCar : MonoBehaviour {
                  // missing tag throws here.
                  Target = GameObject.FindGameObjectWithTag("Player").transform;
                 LookATPlayer = GameObject.FindGameObjectWithTag("LookATPlayer").transform;
-                gameObject.GetComponent<NavMeshAgent>().SetDestination(new Vector3(Target.position.x, Target.position.y, Target.position.z)); // for all the while moving 
+                gameObject.GetComponent<NavMeshAgent>().SetDestination(Target.position); // for all the while moving 
                 if (gameObject.GetComponent<NavMeshAgent>().speed == 0)
                 {
                     transform.LookAt(Target.position);
@@ -67,7 +67,7 @@ public class EnemyCar : MonoBehaviour {
             {
                 LookATCar = GameObject.FindGameObjectWithTag("LookATCar").transform;
                 Target = GameObject.FindGameObjectWithTag("PlayerCar").transform;
-                gameObject.GetComponent<NavMeshAgent>().SetDestination(new Vector3(Target.position.x, Target.position.y, Target.position.z)); // for all the while moving 
+                gameObject.GetComponent<NavMeshAgent>().SetDestination(Target.position); // for all the while moving 
                 if (gameObject.GetComponent<NavMeshAgent>().speed == 0)
                 {
                     transform.LookAt(Target.position);

@@ -10,9 +10,9 @@ public class EnemyConversion : MonoBehaviour {
 	void Start () {
 		// Children 1 and 2 are moved to where child 0 stands, so the new forms appear in place of
 		// the old one.
-		this.transform.GetChild (1).transform.position = new Vector3(this.transform.GetChild (0).transform.position.x , this.transform.GetChild (0).transform.position.y , this.transform.GetChild (0).transform.position.z);
+		this.transform.GetChild (1).position = this.transform.GetChild (0).position;
 
-		this.transform.GetChild (2).transform.position = new Vector3(this.transform.GetChild (1).transform.position.x , this.transform.GetChild (1).transform.position.y , this.transform.GetChild (1).transform.position.z);
+		this.transform.GetChild (2).position = this.transform.GetChild (1).position;
 
 		this.transform.GetChild (0).gameObject.SetActive (false);
 		this.transform.GetChild (1).gameObject.SetActive (true);

@@ -642,7 +642,7 @@ public class GameManager : MonoBehaviour {
 	void StartAnimation()
 	{
 		// The car is placed at the lion's position and rotation so the swap looks continuous.
-		OtherPlayer.position = new Vector3 (CurrentPlayer.position.x, CurrentPlayer.position.y, CurrentPlayer.position.z); // Set target final position
+		OtherPlayer.position = CurrentPlayer.position; // Set target final position
 		OtherPlayer.rotation = Quaternion.Euler(CurrentPlayer.eulerAngles.x, CurrentPlayer.eulerAngles.y, CurrentPlayer.eulerAngles.z);
 		Controls [0].SetActive (false);
 		Controls [1].SetActive (false);
@@ -741,7 +741,7 @@ public class GameManager : MonoBehaviour {
 	void StartReverseAnimation()
 	{
 		// The lion returns to wherever the car has driven to.
-		CurrentPlayer.position = new Vector3 (OtherPlayer.position.x, OtherPlayer.position.y, OtherPlayer.position.z); // Set target final position
+		CurrentPlayer.position = OtherPlayer.position; // Set target final position
 		CurrentPlayer.rotation = Quaternion.Euler(OtherPlayer.eulerAngles.x, OtherPlayer.eulerAngles.y, OtherPlayer.eulerAngles.z);
 		Controls [0].SetActive (false);
 		Controls [1].SetActive (false);

@@ -83,7 +83,7 @@ public class PlayerGunManager : MonoBehaviour
                         Other.gameObject.GetComponent<EnemyController>().anim.SetBool("Hit", true);
                     // Assumes the enemy has at least three children; the third is used as the aim
                     // point.
-                    Temp = Other.transform.GetChild(2).transform;
+                    Temp = Other.transform.GetChild(2);
                     if (Other.gameObject.GetComponent<EnemyController>().Health > 0)
                     {
                         // Removes 0.005 per trigger step, so a full bar of 1 takes about 200
@@ -138,7 +138,7 @@ public class PlayerGunManager : MonoBehaviour
 
                     Effects.transform.GetChild(0).gameObject.SetActive(true);
 
-                    TempEnemy.gameObject.GetComponent<AudioSource>().enabled = true;
+                    TempEnemy.GetComponent<AudioSource>().enabled = true;
                     // The car is removed 1.8 seconds later, leaving time for the death effect and
                     // sound.
                     Invoke("DestroyTempEnemy", 1.8f);

@@ -55,9 +55,9 @@ public class Traffic : MonoBehaviour {
 				
 				Player = GameObject.FindGameObjectWithTag ("Player").transform;
 
-				float dist = Vector3.Distance (Vehicle.GetComponent<Transform> ().position, Player.position);
+				float dist = Vector3.Distance (Vehicle.transform.position, Player.position);
 
-				Vehicle.SetDestination (new Vector3 (Player.position.x, Player.position.y, Player.position.z));
+				Vehicle.SetDestination (Player.position);
 
 				tempno = tempno + 1f*Time.deltaTime;
 
@@ -81,9 +81,9 @@ public class Traffic : MonoBehaviour {
 				
 				Player = GameObject.FindGameObjectWithTag ("Player").transform;
 
-				float dist = Vector3.Distance (Vehicle.GetComponent<Transform> ().position, Player.position);
+				float dist = Vector3.Distance (Vehicle.transform.position, Player.position);
 
-				Vehicle.SetDestination (new Vector3 (Player.position.x, Player.position.y, Player.position.z));
+				Vehicle.SetDestination (Player.position);
 
 				tempno = tempno + 1f*Time.deltaTime;
 
@@ -106,14 +106,14 @@ public class Traffic : MonoBehaviour {
 				current = 0;
 			}
 
-			float dist = Vector3.Distance (Vehicle.GetComponent<Transform> ().position, waypoints [current].position);
+			float dist = Vector3.Distance (Vehicle.transform.position, waypoints [current].position);
 
 			// Within 3 units counts as reaching a waypoint.
 			if (dist > 3f) {
 
 				if (Vehicle) {
 					
-					Vehicle.SetDestination (new Vector3 (waypoints [current].position.x, waypoints [current].position.y, waypoints [current].position.z));
+					Vehicle.SetDestination (waypoints [current].position);
 
 				}
 
@@ -125,7 +125,7 @@ public class Traffic : MonoBehaviour {
 					// its last destination.
 					if (LoopPath) {
 						current = 0;
-						Vehicle.SetDestination (new Vector3 (waypoints [current].position.x, waypoints [current].position.y, waypoints [current].position.z));
+						Vehicle.SetDestination (waypoints [current].position);
 					}
 				}
 			}
