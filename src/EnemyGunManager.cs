@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class EnemyGunManager : MonoBehaviour {
     public GameObject GunShooter;
-	private Transform Temp;
+	private Transform Target;
     public GameObject FireEffect;
 
 
@@ -25,7 +25,7 @@ public class EnemyGunManager : MonoBehaviour {
         // Against EnemyTargets the beam is only shown or hidden; no health is taken.
         if (Other.gameObject.tag == "EnemyTargets")
         {
-            Temp = Other.transform;
+            Target = Other.transform;
             if (this.gameObject.tag == "EnemyLazer")
             {
                 if (this.gameObject.activeInHierarchy)
@@ -61,7 +61,7 @@ public class EnemyGunManager : MonoBehaviour {
         }
         else if (Other.gameObject.tag == "Player")
         {
-            Temp = Other.transform;
+            Target = Other.transform;
             if (this.gameObject.GetComponentInParent<EnemyController>())
             {
                 if (this.gameObject.GetComponentInParent<EnemyController>().TargetShoot)
@@ -92,7 +92,7 @@ public class EnemyGunManager : MonoBehaviour {
         }
         else if (Other.gameObject.tag == "PlayerCar")
         {
-            Temp = Other.transform;
+            Target = Other.transform;
 
             if (this.gameObject.GetComponentInParent<EnemyController>())
             {
@@ -146,7 +146,7 @@ public class EnemyGunManager : MonoBehaviour {
         {
             GunShooter.SetActive(true);
       
-                lookatcustom.Instance.Target = Temp;
+                lookatcustom.Instance.Target = Target;
         
         }
     }

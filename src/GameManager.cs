@@ -39,10 +39,10 @@ public class GameManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// oncetemp guards the time-out path and once the level-complete path; both reset only on a new
-	/// scene load.
+	/// oncetimeout guards the time-out path and once the level-complete path; both reset only on a
+	/// new scene load.
 	/// </summary>
-	bool oncetemp,once;
+	bool oncetimeout,once;
 
 	private bool boolcarcontrol;
 
@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour {
 	public GameObject FocusImg;
 
     
-	bool once2;
+	bool onceinstruction;
 	/// <summary>
 	/// Counts failures toward the next interstitial across scenes.
 	/// </summary>
@@ -86,8 +86,8 @@ public class GameManager : MonoBehaviour {
 	void Start () {
 		Timer = false;
 
-		oncetemp = false;
-		once2 = false;
+		oncetimeout = false;
+		onceinstruction = false;
 		once = false;
 		ButtonorJoy = true;
 
@@ -269,9 +269,9 @@ public class GameManager : MonoBehaviour {
 		}
 		else
 		{
-			// The playfirst key limits the instruction panel to the first run on a device; once2
-			// also stops a repeat within the scene.
-			if(once2 == false)
+			// The playfirst key limits the instruction panel to the first run on a device;
+			// onceinstruction also stops a repeat within the scene.
+			if(onceinstruction == false)
 			{
 				// Sets timeScale to 0, which pauses physics and deltaTime-based timers;
 				// OkInstructionPanel sets it back to 1. Invoke runs on scaled time, so this fires
@@ -280,7 +280,7 @@ public class GameManager : MonoBehaviour {
 				PlayerPrefs.SetInt("playfirst",1);
 				PlayerPrefs.Save();
 				Instance.CanvasGameplay[4].SetActive(true);
-				once2 = true;
+				onceinstruction = true;
 			}
 
 		}
@@ -302,9 +302,9 @@ public class GameManager : MonoBehaviour {
 
 			} else {
 
-				// oncetemp makes the failure path run a single time even though Update keeps
+				// oncetimeout makes the failure path run a single time even though Update keeps
 				// reaching this branch while Timer stays true.
-				if (oncetemp == false) {
+				if (oncetimeout == false) {
 					
 				
 					// On level 1 the end camera is shown first and the fail screen follows 1.5
@@ -330,7 +330,7 @@ public class GameManager : MonoBehaviour {
 					}
 				}
 
-					oncetemp = true;
+					oncetimeout = true;
 
 			}
 		}

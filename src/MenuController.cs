@@ -12,7 +12,7 @@ public class MenuController : MonoBehaviour {
 	/// <summary>
 	/// Set in Awake, so it points at whichever MenuController woke last.
 	/// </summary>
-	public static MenuController instace;
+	public static MenuController instance;
 
 	public GameObject[] CanvasMenu;
 	public GameObject StoreItems;
@@ -43,7 +43,7 @@ public class MenuController : MonoBehaviour {
 
 	void Awake()
 	{
-		instace = this;
+		instance = this;
 	}
 
 	void Start () {

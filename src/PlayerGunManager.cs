@@ -16,7 +16,7 @@ public class PlayerGunManager : MonoBehaviour
     public static bool shootingenemy;
 
     public GameObject GunShooter;
-    Transform Temp;
+    Transform Target;
     Transform temp2;
     public GameObject Effects;
     public GameObject TempEnemy;
@@ -83,7 +83,7 @@ public class PlayerGunManager : MonoBehaviour
                         Other.gameObject.GetComponent<EnemyController>().anim.SetBool("Hit", true);
                     // Assumes the enemy has at least three children; the third is used as the aim
                     // point.
-                    Temp = Other.transform.GetChild(2);
+                    Target = Other.transform.GetChild(2);
                     if (Other.gameObject.GetComponent<EnemyController>().Health > 0)
                     {
                         // Removes 0.005 per trigger step, so a full bar of 1 takes about 200
@@ -148,7 +148,7 @@ public class PlayerGunManager : MonoBehaviour
                 }
             }
 
-            Temp = Other.transform;
+            Target = Other.transform;
         }
         else if (Other.gameObject.tag == "Environment")
         {
@@ -175,7 +175,7 @@ public class PlayerGunManager : MonoBehaviour
             if (!once)
             {
                 GunShooter.SetActive(true);
-                lookatcustom.Instance.Target = Temp;
+                lookatcustom.Instance.Target = Target;
                 once = true;
                 destroyed = false;
             }

@@ -265,13 +265,13 @@ public class StoreManager : MonoBehaviour {
 
 		if (PlayerPrefs.GetInt ("Player") == 1) {
 
-			MenuController.instace.GotoPurchaseCharacter ();
+			MenuController.instance.GotoPurchaseCharacter ();
 
 		} else if (PlayerPrefs.GetInt ("Player") == 2) {
 
 			if (PlayerPrefs.GetInt ("UnlockPlayer") >= 2) {
 
-				MenuController.instace.GotoLevelSelection ();
+				MenuController.instance.GotoLevelSelection ();
 
 			} else {
 
@@ -283,7 +283,7 @@ public class StoreManager : MonoBehaviour {
 			
 			if (PlayerPrefs.GetInt ("UnlockPlayer") == 3) {
 
-				MenuController.instace.GotoLevelSelection ();
+				MenuController.instance.GotoLevelSelection ();
 
 			} else {
 

@@ -19,7 +19,7 @@ public class Traffic : MonoBehaviour {
 	public int current;
 	float temp=0f;
 
-	float tempno = 0;
+	float chasetime = 0;
 	bool once = false;
 
 
@@ -59,7 +59,7 @@ public class Traffic : MonoBehaviour {
 
 				Vehicle.SetDestination (Player.position);
 
-				tempno = tempno + 1f*Time.deltaTime;
+				chasetime = chasetime + 1f*Time.deltaTime;
 
 
 				if (dist >= 300) {
@@ -73,7 +73,7 @@ public class Traffic : MonoBehaviour {
 						Invoke ("MissionCompleteNow", 3f);
 						once = true;
 					}
-					tempno = 0;
+					chasetime = 0;
 				}
 
 
@@ -85,7 +85,7 @@ public class Traffic : MonoBehaviour {
 
 				Vehicle.SetDestination (Player.position);
 
-				tempno = tempno + 1f*Time.deltaTime;
+				chasetime = chasetime + 1f*Time.deltaTime;
 
 
 				if (dist >= 300f) {
@@ -94,7 +94,7 @@ public class Traffic : MonoBehaviour {
 						PlayerPrefs.SetInt ("UnlockedLevels", 10);
 					}
 
-					tempno = 0;
+					chasetime = 0;
 				}
 
 			}
@@ -137,7 +137,7 @@ public class Traffic : MonoBehaviour {
 	void OnCollisionStay(Collision other) {
 
 		if (PlayerPrefs.GetInt ("UserLevel") == 7) {
-			if ((tempno >= 10f) && (other.gameObject.tag == "Player")) {
+			if ((chasetime >= 10f) && (other.gameObject.tag == "Player")) {
 			}
 
 		} else if(PlayerPrefs.GetInt ("UserLevel") == 9) {
