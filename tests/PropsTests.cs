@@ -74,7 +74,7 @@ public class PropsTests {
 		Play.Find ("EnemyCar5Body").GetComponent<EnemyCar> ().HealthCar = 0f;
 		Play.Run ("wait 0.02");
 		Light blast = Play.Find ("EnemyCar5ExplosionLight").GetComponent<Light> ();
-		Assert.Equal (5f - 25 * 0.18f * 0.02f, blast.intensity, 3);
+		Assert.Equal (5f - 25 * 0.18f * PlayerLoop.Step, blast.intensity, 3);
 		Play.Run ("click GameManager DoSwitchToCar", "wait 2");
 		Vector3 facing = Forward ("Sign");
 		T ("PlayerCar").position = new Vector3 (-20, 0, 40);
@@ -88,7 +88,7 @@ public class PropsTests {
 		Play.Find ("Enemy8").GetComponent<EnemyController> ().Health = 0f;
 		Play.Run ("wait 0.04");
 		Light flash = Play.Find ("Enemy8DeathLight").GetComponent<Light> ();
-		Assert.Equal (7f - 49 * 0.36f * 0.02f, flash.intensity, 3);
+		Assert.Equal (7f - 49 * 0.36f * PlayerLoop.Step, flash.intensity, 3);
 		Time.timeScale = 0f;
 		Play.Run ("wait 0.1");
 		Assert.True (flash);
